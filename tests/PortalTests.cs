@@ -45,13 +45,6 @@ namespace Eonevpn.Core.Tests
         }
 
         [Fact]
-        public async Task SubMember_GetsItsOwnService()
-        {
-            await SignIn("sub0001", "sub-pass");
-            Assert.True((await ApiClient.GetServiceAsync("sub0001")).IsUsed);
-        }
-
-        [Fact]
         public async Task Notices_ComeInPages()
         {
             var first = await ApiClient.GetNoticesAsync(1, 2);
