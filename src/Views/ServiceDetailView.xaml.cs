@@ -33,6 +33,8 @@ namespace Selrabex.App.Views
         {
             _vm.SubscribeEvents();
             await _vm.LoadService();
+            // Unloaded may have run during the await and released the view model.
+            if (_vm == null) return;
             // Must run after LoadService, because frame size depends on the loaded Service.IsUsed.
             LoadFrame();
         }
