@@ -127,8 +127,9 @@ namespace Selrabex.App.ViewModels
                             await VpnConnection.Instance.DisconnectAsync();
 
                         // Navigation is posted to the dispatcher because the disconnect await may
-                        // resume off the UI thread.
-                        await Application.Current.Dispatcher.InvokeAsync(async () =>
+                        // resume off the UI thread. The navigation task itself is awaited too, so its
+                        // errors reach the catch below.
+                        await await Application.Current.Dispatcher.InvokeAsync(async () =>
                         {
                             await mainWindow.NavigateToPage(new LoginView());
                         });
