@@ -192,10 +192,10 @@ namespace Selrabex.App.Views
         /// <param name="e"></param>
         private async void LoginButton_Click(object sender, RoutedEventArgs e)
         {
-            // Trim never returns null, so the ?? fallbacks never apply. A null Text or Password
-            // would throw before reaching them.
+            // Trim never returns null, so the ID's ?? fallback never applies; a null Text would
+            // throw before reaching it. The password is taken as typed, spaces included.
             string id = UserIdBox.Text.Trim() ?? string.Empty;
-            string passwd = PasswordBox.Password.Trim() ?? string.Empty;
+            string passwd = PasswordBox.Password ?? string.Empty;
             bool isRememberId = RememberIdCheck.IsChecked ?? false;
             bool isAutoLogin = AutoLoginCheck.IsChecked ?? false;
             // If _loginViewModel were null, awaiting the null task would throw a
