@@ -106,9 +106,10 @@ namespace Selrabex.App.Views
             }
             catch (Exception ex)
             {
-                // Failures are only logged. The user stays on the login form, and App.State may
-                // already be set to logged in.
+                // Failures are logged, and App.State goes back to signed out, as the user stays on
+                // the login form.
                 LogManager.Instance.Log($"AutoLogin Failed {ex.Message}");
+                App.State.Dispose();
             }
         }
 
