@@ -6,6 +6,7 @@ using Selrabex.App.ViewModels;
 using Selrabex.App.Services;
 using System.Windows.Input;
 using Eonevpn.Core.Security;
+using Selrabex.App.Constants;
 using Selrabex.App.Navigation;
 using Eonevpn.Core.Services;
 using System.Diagnostics;
@@ -28,9 +29,9 @@ namespace Selrabex.App.Views
 
         private async void NoticeView_Loaded(object sender, RoutedEventArgs e)
         {
-            // The first load asks for page 1 with 20 items. Later pages come from LoadNoticesMore
+            // The first load asks for the first notice page. Later pages come from LoadNoticesMore
             // when the list is scrolled to the bottom.
-            await _noticeViewModel.LoadNotices(1, 20);
+            await _noticeViewModel.LoadNotices(AppConstants.ViewPaging.NoticePage, AppConstants.ViewPaging.NoticePageSize);
         }
 
         private void NoticeView_Unloaded(object sender, RoutedEventArgs e)
