@@ -128,9 +128,9 @@ namespace Selrabex.App.Views
                 switch (s.Event)
                 {
                     case LoginEvents.LoginSucced:
-                        if (Application.Current.MainWindow is MainWindow mainActivity)
+                        if (Application.Current.MainWindow is MainWindow mainWindow)
                         {
-                            await mainActivity.NavigateToPage(PageFactory.CreateServiceEntry());
+                            await mainWindow.NavigateToPage(PageFactory.CreateServiceEntry());
                         }
                         break;
                     // Both empty cases share one branch. The ID box is checked last, so when both

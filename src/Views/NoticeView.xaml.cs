@@ -71,9 +71,9 @@ namespace Selrabex.App.Views
         /// <param name="e"></param>
         private async void BackButton_Click(object sender, RoutedEventArgs e)
         {
-            if (Application.Current.MainWindow is MainWindow mainActivity)
+            if (Application.Current.MainWindow is MainWindow mainWindow)
             {
-                await mainActivity.NavigateToPage(PageFactory.CreateServiceEntry(), true);
+                await mainWindow.NavigateToPage(PageFactory.CreateServiceEntry(), true);
             }
         }
         /// <summary>
