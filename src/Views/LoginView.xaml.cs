@@ -27,7 +27,7 @@ namespace Selrabex.App.Views
         {
             InitializeComponent();
             _loginViewModel = new LoginViewModel();
-            // Every handler attached here is detached in LoginWindow_Unloaded, so adding a
+            // Every handler attached here is detached in LoginView_Unloaded, so adding a
             // subscription here needs a matching removal there.
             _loginViewModel.Ui += UiHandler;
 
@@ -37,11 +37,11 @@ namespace Selrabex.App.Views
             UserIdBox.KeyDown += LoginView_KeyDown;
             PasswordBox.KeyDown += LoginView_KeyDown;
 
-            this.Loaded += LoginWindow_Loaded;
-            this.Unloaded += LoginWindow_Unloaded;
+            this.Loaded += LoginView_Loaded;
+            this.Unloaded += LoginView_Unloaded;
         }
 
-        private void LoginWindow_Loaded(object sender, RoutedEventArgs e)
+        private void LoginView_Loaded(object sender, RoutedEventArgs e)
         {
             // Runs at ApplicationIdle, so saved settings and auto-login are applied only once
             // layout and first render are done. Navigating away while the view is still being
@@ -52,7 +52,7 @@ namespace Selrabex.App.Views
             }), System.Windows.Threading.DispatcherPriority.ApplicationIdle);
         }
 
-        private void LoginWindow_Unloaded(object sender, RoutedEventArgs e)
+        private void LoginView_Unloaded(object sender, RoutedEventArgs e)
         {
             _loginViewModel.Ui -= UiHandler;
             UserIdBox.TextChanged -= Input_TextChanged;
@@ -61,8 +61,8 @@ namespace Selrabex.App.Views
             UserIdBox.KeyDown -= LoginView_KeyDown;
             PasswordBox.KeyDown -= LoginView_KeyDown;
 
-            this.Loaded -= LoginWindow_Loaded;
-            this.Unloaded -= LoginWindow_Unloaded;
+            this.Loaded -= LoginView_Loaded;
+            this.Unloaded -= LoginView_Unloaded;
 
             // After this the view can't be reused: the view model is disposed and nothing
             // recreates it. A view that is unloaded and then loaded again would work against a
